@@ -1,0 +1,26 @@
+using JalvoTix.Models;
+
+namespace JalvoTix.Db.Responses
+{
+    /// <summary>
+    /// Classe utilisée pour renvoyer un paramètre
+    ///         e.g. GetParametresRM()
+    /// </summary>
+    public class GetParametres_Response
+    {
+        public Parametres parametres { get; set; }
+
+        //---------------------------------------------------
+        // Constructors
+        //---------------------------------------------------
+        public GetParametres_Response()
+        {
+            parametres = new Parametres();
+        }
+
+        public GetParametres_Response(Parametres parametres)
+        {
+            this.parametres = parametres;
+        }
+    }
+}

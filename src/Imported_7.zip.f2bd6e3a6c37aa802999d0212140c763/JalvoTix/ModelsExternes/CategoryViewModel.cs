@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+
+namespace JalvoTix.ModelsExternes
+{
+    [DataContract]
+    public class CategoryViewModel
+    {
+        [DataMember]
+        public int Id { get; set; }
+
+        [DataMember]
+        public string Name { get; set; }
+
+        [DataMember]
+        public bool IsSelected { get; set; }
+    }
+}
