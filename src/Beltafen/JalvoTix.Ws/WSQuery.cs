@@ -10,7 +10,6 @@ using System.Net;
 using System.Threading.Tasks;
 using JalvoTix.Ws.Params;
 using JalvoTix.Ws.Responses;
-using JalvoTix.Ws.Contents;
 using JalvoTix.Ws.Utils;
 using JalvoTix.Tools;
 using System.Reflection;
@@ -308,7 +307,7 @@ namespace JalvoTix.Ws
                 throw new WSException(resultatLibelle);
             }
 
-            var t = (T)Convert.ChangeType(jsonSerialization, typeof(T));
+            var t = (T)jsonSerialization;
             return t;
         }
 

@@ -25,41 +25,27 @@ namespace JalvoTix.Db
         }
         public async Task<List<TransactionAis>> RC_GetTransactions(string numeroLicence, string numeroCarte)
         {
-            return await Task.Run(() => {
-            // Liste à retourner
-                List<TransactionAis> t_lst = new List<TransactionAis>();
-                return t_lst;
-            });
+            return await GetTransactions_Async(numeroLicence, numeroCarte).ConfigureAwait(false);
         }
 
         public async Task<string> RC_GetCarteExistante(Nullable<int> domaineCle, string numeroCarte)
         {
-            return await Task.Run(() => {
-           			return (string)null;
-			});
+            return await GetCarteExistante_Async(domaineCle, numeroCarte).ConfigureAwait(false);
         }
 
         public async Task<int> RC_InformationCarte(Nullable<int> domaineCle, string numeroCarte, string mdp, InformationsPorteur informationsPorteur)
         {
-            return await Task.Run(() => {
-                return 0;
-			});
+            return await InformationCarte_Async(domaineCle, numeroCarte, mdp, informationsPorteur).ConfigureAwait(false);
         }
 
         public async Task<bool> RC_MdpPerdu(Nullable<int> domaineCle, string email)
         {
-            return await Task.Run(() => {
-            return false;
-			});
+            return await MdpPerdu_Async(domaineCle, email).ConfigureAwait(false);
         }
 
         public async Task<AisSnapshot> RC_GetSnapshot(Nullable<int> domaineCle)
         {
-            return await Task.Run(() => {
-				// Liste à retourner
-                AisSnapshot lst = new AisSnapshot();
-                return lst;
-            });
+            return await GetSnapshot_Async(domaineCle).ConfigureAwait(false);
         }
     }
 }

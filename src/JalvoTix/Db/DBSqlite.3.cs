@@ -415,404 +415,51 @@ namespace JalvoTix.Db
 
         public async Task<int> RC_Synchro(int domaine_cle, int connexion_cle, SynchroFlags flags = SynchroFlags.Tous, int granulariteStatistiques = 64, int granulariteArticles = 32, int granulariteSocietes = 32, int granulariteCategories = 128, int granulariteUnivers = 128, int granulariteMedias = 128, int granulariteUniversCategories = 128, bool bCleanDb = true)
         {
-            ExceptionsHandler.FctDebut();
-            int iExceptionsCount = 0;
-
-            DBSqlite dbs_bak = null;
-            Config c = null;
-            if (bCleanDb)
-            {
-                lock (locker)
-                {
-                    dbs_bak = this;
-                    c = new Config();
-                    c.config_cle = 1;
-                    c.connexionCle = connexion_cle;
-                }
-            }
-
-            bool b;
-            StatistiquesCydelia statistique;
-
             domaineCle = domaine_cle;
 
-            if (bCleanDb)
-            {
-                //01- Supprimer les articles
-                //------------------------------------------------------------
-                try
-                {
-                    foreach (var objArticleToDelete in db.Table<ArticleCydelia>())
-                    {
-                        articleCydeliaStatsClePlusRecente_Delete(objArticleToDelete.articleCydelia_cle);
-
-                        articleCydelia_Delete(objArticleToDelete.articleCydelia_cle);
-                        dossierMarketing_Delete(objArticleToDelete.articleCydelia_cle);
-                    }
-                }
-                catch (Exception e) { return 1; }
-
-                //02- Envoyer les stats
-                //--------------------------------------------------------------------------------------------
-                b = await RC_UploadStatistiques(16);
-                if (!b) { iExceptionsCount++; ExceptionsHandler.Add(new Exception("1")); }
-
-                //03-Supprimer les stats du porteur (stats et listes des stats par articles liés à une société)
-                //---------------------------------------------------------------------------------------------
-                try
-                {
-                    foreach (var objStatisqueToDelete in db.Table<StatistiquesCydelia>())
-                    {
-                        //On compare avec la table locale ArticleCydelia qui a déjà été nettoyée
-                        var objQuery = db.Query<ArticleCles>("select articleCydelia_cle from ArticleCydelia where articleCydelia_cle=? limit 1;", objStatisqueToDelete.IdInterne);
-                        if (objStatisqueToDelete.classeStatistiques == StatsType.StatsArticle && objQuery != null && objQuery.Count() > 0)
-                            continue;
-                        var objQuery2 = db.Query<SocieteCles>("select societeCydelia_cle from SocieteCydelia where societeCydelia_cle=? limit 1;", objStatisqueToDelete.IdInterne);
-                        if (objStatisqueToDelete.classeStatistiques == StatsType.StatsSociete && objQuery2 != null && objQuery2.Count() > 0)
-                            continue;
-
-                        statistique_Delete(objStatisqueToDelete.statistique_cle);
-                    }
-                    //Transfert articleCydeliaSAV
-                    lock (locker)
-                    {
-                        foreach (var objArticleAISAV in dbs_bak.db.Table<ArticleCydeliaSAV>())
-                            db.Insert(objArticleAISAV);
-                    }
-                }
-                catch (Exception e) { ExceptionsHandler.Add(e); return 3; }
-            }
-
-            //05- Récupérer les catégories
-            //----------------------------
-            b = await RC_GetGalnerelCategorie(granulariteCategories);
-            if (!b) { iExceptionsCount++; ExceptionsHandler.Add(new Exception("3")); }
-
-
-            try
-            {
-                //06- Récupérer les univers RM_V1
-                //----------------------
-                b = await RC_GetGalnerelUniversRM_V1(granulariteUnivers);
-                if (!b) { iExceptionsCount++; ExceptionsHandler.Add(new Exception("4")); }
-
-                //07- Récupérer les médias
-                //------------------------
-                b = await RC_GetGalnerelMedias(granulariteMedias);
-                if (!b) { iExceptionsCount++; ExceptionsHandler.Add(new Exception("5")); }
-
-                //08- Récupérer les catégories et leurs rattachements aux univers
-                //---------------------------------------------------------------
-                b = await RC_GetL_Univers_Categorie(granulariteUniversCategories);
-                if (!b) { iExceptionsCount++; ExceptionsHandler.Add(new Exception("6")); }
-
-                //09- Récupérer les dossiers marketing sociaux
-                //--------------------------------------------
-                b = await RC_GetAISDossierMarketing();
-                if (!b) { iExceptionsCount++; ExceptionsHandler.Add(new Exception("7")); }
-
-            }
-            catch (Exception e) { iExceptionsCount++; ExceptionsHandler.Add(new Exception("8/" + e.Message)); }
-
-            //10- Envoyer les notifications
-            //------------------
-            //notification Serveur
-
-            if (bCleanDb)
-            {
-                lock (locker)
-                {
-                    if ((flags & SynchroFlags.Connexion) == SynchroFlags.Connexion)
-                    {
-                        var msTimeStamp = (long)(1000 * ApiClient.ClientHelper.GetTimeStamp(DateTime.Now));
-                        c.msTimeStamp = msTimeStamp;
-                        c.ComputeMd5AndSave(dbs_bak);
-                    }
-                }
-            }
-            b = (iExceptionsCount <= 0) ? true : false;
-            ExceptionsHandler.FctFin(iExceptionsCount);
-
-            if (!b)
-                return 1000 + iExceptionsCount;
-            return 0;
+            return await RC_Synchronisation(connexion_cle, domaine_cle, 0, flags, bCleanDb, granulariteStatistiques, granulariteArticles, granulariteSocietes, granulariteCategories, granulariteUnivers, granulariteMedias, granulariteUniversCategories).ConfigureAwait(false);
         }
         async Task<bool> RC_UploadStatistiques(int granulariteStats = 64)
         {
-            bool bLoop;
-            int index = 0, searchindex, nbLoops = 0, iTake;
-            List<StatistiquesCydelia> lstStatsAIS;
-
-            do
-            {
-                bLoop = false;
-                try
-                {
-                    //L'user a forcément des stats locales 
-                    //Or les listes des stats par articles liés à une société doit également être resynchronisée
-                    //Du coup on ajoute toujours une requte supp, pour récupérer ces articles
-                    searchindex = 0;
-                    while (searchindex != 2)
-                    {
-                        iTake = granulariteStats;
-                        if ((searchindex == 1) && (index + granulariteStats > 9999))
-                        {
-                            iTake = 9999 - (index) + 1;
-                            bLoop = false;
-                        }
-
-                        var lstStats = db.Query<StatistiquesCydelia>("select * from StatistiquesCydelia where classeStatistiques=? limit " + (index) + "," + iTake, (int)((searchindex == 0) ? StatsType.StatsArticle : StatsType.StatsSociete));
-                        if (lstStats != null && lstStats.Count() > 0 && lstStats.Count() >= iTake)
-                        {
-                            if (searchindex == 0) index += iTake;
-                            bLoop = true;
-                        }
-                        else
-                        {
-                            if (searchindex == 1) return false;
-                            searchindex = 1;
-                            index = 0;
-                            continue;
-                        }
-                        try
-                        {
-                            //efface les SavedStats dont bAConfirmerStatUpload == false
-                            //efface les ArticleCydelia (si searchindex == 1)
-                            lstStatsAIS = new List<StatistiquesCydelia>(DeviceBD.uploadingStats(lstStats));
-
-                            if (lstStatsAIS != null && lstStatsAIS.Count > 0 && ApiClient.Instance.IsInternet())
-                            {
-                                var content = XMLSerializer(lstStatsAIS, "StatistiquesCydelia_v1");
-                                String fileName = "";
-                                var response = await RC_GetFilename("WSRCV4InsertStats", content, fileName);
-                                if (response == "") return false;
-
-                                var xml_data = response;
-
-                                XmlSerializer serializer = new XmlSerializer(typeof(long));
-                                long res = (long)serializer.Deserialize(new StringReader(xml_data));
-                                if (res > 0)
-                                {
-                                    //Update des stats locales avec ce timestamp
-                                    //Suppression des articles/sociétés historisés
-                                    DeviceBD.archiveStats(lstStats, res);
-                                    DeviceBD.archiveStats(lstStatsAIS, res);
-                                    lstStatsAIS.Clear();
-                                }
-                            }
-                            nbLoops++;
-                        }
-                        catch (Exception e)
-                        {
-                            System.Diagnostics.Debug.WriteLine(e.StackTrace);
-                            return false;
-                        }
-                    }
-
-                    System.Diagnostics.Debug.WriteLine("nbloops : " + nbLoops + "");
-                }
-                catch (Exception e)
-                {
-                    System.Diagnostics.Debug.WriteLine(e.StackTrace);
-                    return false;
-                }
-
-            } while (granulariteStats > 0 && bLoop);
-
-            return true;
+            return await UploadStats(granulariteStats).ConfigureAwait(false);
         }
 
         public async Task<bool> RC_RegisterDevice(bool bForceRenew = false)
         {
-            try
-            {
-                var content = XMLSerializer(config_Select(), "Config_v1");
-                String fileName = "";
-                var response = await RC_GetFilename("WSRCV4GetFirstInstall", content, fileName);
-                if(response=="") return false;
-
-                var xml_data = response;
-
-                XmlSerializer serializer = new XmlSerializer(typeof(long));
-                long msTimeStamp = (long)serializer.Deserialize(new StringReader(xml_data));
-                return true;
-            }
-            catch (Exception e)
-            {
-                System.Diagnostics.Debug.WriteLine(e.StackTrace);
-                return false;
-            }
+            return await SetupDevice(bForceRenew).ConfigureAwait(false);
         }
 
         public async Task<bool> RC_UpdateDevice(RC_UpdateDevice_Flags flags,
             string notificationsToken = null, string macAdresse1 = null, string macAdresse2 = null, string macAdresse3 = null, string macAdresse4 = null)
         {
-            try
-            {
-                User_v3 user = new User_v3(flags);
-
-                user.notificationsToken = notificationsToken;
-
-                user.macAdresse1 = macAdresse1;
-                user.macAdresse2 = macAdresse2;
-                user.macAdresse3 = macAdresse3;
-                user.macAdresse4 = macAdresse4;
-
-                var content = XMLSerializer(user, "User_v3");
-                String fileName = "";
-                var response = await RC_GetFilename("WSRCV4ChangeUser", content, fileName);
-                if (response == "") return false;
-
-                var xml_data = response;
-
-                XmlSerializer serializer = new XmlSerializer(typeof(int));
-                int iRes = (int)serializer.Deserialize(new StringReader(xml_data));
-                if(iRes!=0) return false;
-                return true;
-            }
-            catch (Exception e)
-            {
-                System.Diagnostics.Debug.WriteLine(e.StackTrace);
-                return false;
-            }
+            return await UpdateDeviceCtl(flags, notificationsToken, macAdresse1, macAdresse2, macAdresse3, macAdresse4).ConfigureAwait(false);
         }
 
         public async Task<bool> RC_ConnexionAuth()
         {
-            try
-            {
-                var content = XMLSerializer(config_Select(), "Config_v1");
-                String fileName = "";
-                var response = await RC_GetFilename("WSRCV4ConnexionAuth", content, fileName);
-                if (response == "") return false;
-
-                var xml_data = response;
-
-                XmlSerializer serializer = new XmlSerializer(typeof(int));
-                int iRes = (int)serializer.Deserialize(new StringReader(xml_data));
-                if (iRes <  0) return false;
-                return true;
-            }
-            catch (Exception e)
-            {
-                System.Diagnostics.Debug.WriteLine(e.StackTrace);
-                return false;
-            }
+            return await ConnexionConnect().ConfigureAwait(false);
         }
 
         public async Task<bool> RC_Connexion(string login = "Jhon", string passw = "D0", int domaineCle = 0)
         {
-            try
-            {
-                Config objConfigToSend = config_Select();
-                objConfigToSend.login = login;
-                objConfigToSend.passw = passw;
-                objConfigToSend.domaineCle = domaineCle;
-
-                var content = XMLSerializer(objConfigToSend, "Config_v1");
-                String fileName = "";
-                var response = await RC_GetFilename("WSRCV4Connexion", content, fileName);
-                if (response == "") return false;
-
-                var xml_data = response;
-
-                XmlSerializer serializer = new XmlSerializer(typeof(int));
-                int iRes = (int)serializer.Deserialize(new StringReader(xml_data));
-                if (iRes < 0) return false;
-                return true;
-            }
-            catch (Exception e)
-            {
-                System.Diagnostics.Debug.WriteLine(e.StackTrace);
-                return false;
-            }
+            return await ConnexionLogin(login, passw, domaineCle).ConfigureAwait(false);
         }
 
         public async Task<InformationsPorteur> RC_GetInformationsPorteur()
         {
-            try
-            {
-                var content = XMLSerializer(config_Select(), "Config_v1");
-                String fileName = "";
-                var response = await RC_GetFilename("WSRCV4GetInformationsPorteur", content, fileName);
-
-                var xml_data = response;
-
-                XmlSerializer serializer = new XmlSerializer(typeof(InformationsPorteur));
-                var objRes = (InformationsPorteur)serializer.Deserialize(new StringReader(xml_data));
-                return objRes;
-            }
-            catch (Exception e)
-            {
-                System.Diagnostics.Debug.WriteLine(e.StackTrace);
-                return null;
-            }
+            return await InformationsPorteurGet().ConfigureAwait(false);
         }
         public async Task<ResultatAvecInfos> RC_SetInformationsPorteur(InformationsPorteur informationsPorteur)
         {
-            try
-            {
-                Param_SetInformationsPorteur objParam = new Param_SetInformationsPorteur(informationsPorteur);
-
-                var content = XMLSerializer(objParam, "Param_SetInformationsPorteur");
-                String fileName = "";
-                var response = await RC_GetFilename("WSRCV4SetInformationsPorteur", content, fileName);
-
-                var xml_data = response;
-
-                XmlSerializer serializer = new XmlSerializer(typeof(ResultatAvecInfos));
-                var objRes = (ResultatAvecInfos)serializer.Deserialize(new StringReader(xml_data));
-                return objRes;
-            }
-            catch (Exception e)
-            {
-                System.Diagnostics.Debug.WriteLine(e.StackTrace);
-                return null;
-            }
+            return await InformationsPorteurSet(informationsPorteur).ConfigureAwait(false);
         }
         public async Task<List<CarteAis>> RC_GetCartes()
         {
-            try
-            {
-                var content = XMLSerializer(config_Select(), "Config_v1");
-                String fileName = "";
-                var response = await RC_GetFilename("WSRCV4GetCartes", content, fileName);
-                if (response == "") return null;
-
-                var xml_data = response;
-
-                XmlSerializer serializer = new XmlSerializer(typeof(List<CarteAis>));
-                List<CarteAis> lstRes = (List<CarteAis>)serializer.Deserialize(new StringReader(xml_data));
-                return lstRes;
-            }
-            catch (Exception e)
-            {
-                System.Diagnostics.Debug.WriteLine(e.StackTrace);
-                return null;
-            }
+            return await GetCartesAis_Async().ConfigureAwait(false);
         }
         public async Task<List<SoldeCarteAis>> RC_GetSoldesCarte(string numeroCarte)
         {
-            try
-            {
-                Param_GetSoldesCarte objParam = new Param_GetSoldesCarte(numeroCarte);
-
-                var content = XMLSerializer(objParam, "Param_GetSoldesCarte");
-                String fileName = "";
-                var response = await RC_GetFilename("WSRCV4GetSoldesCarte", content, fileName);
-                if (response == "") return null;
-
-                var xml_data = response;
-
-                XmlSerializer serializer = new XmlSerializer(typeof(List<SoldeCarteAis>));
-                List<SoldeCarteAis> lstRes = (List<SoldeCarteAis>)serializer.Deserialize(new StringReader(xml_data));
-                return lstRes;
-            }
-            catch (Exception e)
-            {
-                System.Diagnostics.Debug.WriteLine(e.StackTrace);
-                return null;
-            }
+            return await GetSoldesCarteAis_Async(numeroCarte).ConfigureAwait(false);
         }
 
     }

@@ -372,15 +372,6 @@ namespace JalvoTix.Db
             return version;
         }
 
-        private class TableColumn
-        {
-            public int cid { get; set; }
-            public string name { get; set; }
-            public string type { get; set; }
-            public bool notnull { get; set; }
-            public bool pk { get; set; }
-        }
-
         private List<TableColumn> DbGetTableColumns(string tableName)
         {
             List<TableColumn> ret = null;
@@ -618,6 +609,10 @@ namespace JalvoTix.Db
                         {
                             GetConfig(0);    // for each new mobile connexion (or install)
                             dbVersion = DbGetInternalVersion();  // for each new client run
+
+                            // Base neuve : les tables sont creees ensuite directement au schema courant
+                            if (dbVersion == 0 && DbGetTableColumns("ArticleCydeliaStats").Count == 0)
+                                dbVersion = DbSetInternalVersion((int)DBSchemeVersion);
 
                             // Dictionaire de nom de colonnes a transferer d'ancienne table vers nouvelle si besoin
                             // Clef : "nouveau nom de colonne"

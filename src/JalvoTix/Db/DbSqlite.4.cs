@@ -22,7 +22,9 @@ namespace JalvoTix.Db
     public partial class DBSqlite
     {
         public async Task<int> RC_Synchronisation(int connexion_cle, int domaine_cle,
-            long entrepot_cle, SynchroFlags flags, bool bCleanDb)
+            long entrepot_cle, SynchroFlags flags, bool bCleanDb,
+            int granulariteStatistiques = 64, int granulariteArticles = 32, int granulariteSocietes = 32, int granulariteCategories = 128,
+            int granulariteUnivers = 128, int granulariteMedias = 128, int granulariteUniversCategories = 128)
         {
             if ((flags == SynchroFlags.Aucun))
                 return 0;
@@ -391,7 +393,7 @@ namespace JalvoTix.Db
                 if ((flags & SynchroFlags.UniversCategories) == SynchroFlags.UniversCategories)
                 {
                     AisSynchro_Response res = new AisSynchro_Response();
-                    List<CategorieCydeLiaRMobile> categories = GetCategorieIdVersionListe();
+                    List<P_IdVersion> categories = GetCategorieIdVersionListe();
                     if (categories != null && categories.Count > 0)
                     {
                         for (int i = 0; i < categories.Count; i++)

@@ -38,7 +38,7 @@ namespace JalvoTix.Models
       public bool bAutoConnect { get; set; }                // combo email/mdp valide precedemment testé OK
       //
       [DataMember]
-      public string dateDerniereConnexion { get; protected set; }        // sera rempli automatiquement (avec maj rowid) quand nouvelle connexion réussie
+      public string dateDerniereConnexion { get; set; }        // sera rempli automatiquement (avec maj rowid) quand nouvelle connexion réussie
       //
       [DataMember]
       public bool hideSlide { get; set; }                   // set to hide the 'Add to My Phone' slide.

@@ -23,22 +23,22 @@ namespace JalvoTix.Models {
         public bool bFavori { get; set; }
 
         [DataMember]
-        public uint dateCreation { get; protected set; }
+        public uint dateCreation { get; set; }
 
         [DataMember]
-        public uint dateDerniereMaj { get; protected set; }
+        public uint dateDerniereMaj { get; set; }
 
         [DataMember]
-        public uint datePremiereLecture { get; protected set; }
+        public uint datePremiereLecture { get; set; }
 
         [DataMember]
-        public uint dateDerniereLecture { get; protected set; }
+        public uint dateDerniereLecture { get; set; }
 
         [IgnoreDataMember]
         public bool bATransmettre { get; set; }
 
         [IgnoreDataMember]
-        public uint dateTransmission { get; protected set; }
+        public uint dateTransmission { get; set; }
 
 
         public StatistiquesCydelia() {

@@ -7,10 +7,8 @@ using JalvoTix.Ws.Responses;
 using JalvoTix.Ws.Params;
 using System.Net.Http;
 using JalvoTix.Ws;
-using JalvoTix.Ws.Results;
 using JalvoTix.ModelsWebservices;
 using JalvoTix.Models;
-using JalvoTix.Models.CommonModels;
 using JalvoTix.Db.Responses;
 
 namespace JalvoTix.Db
@@ -81,9 +79,25 @@ namespace JalvoTix.Db
 			SejourLocatif = 16, // 16
 			PmeGaltarix = 17, // 17
 			Sortie = 18,
+            AucuneOffre = 96,
+            ToutesOffresTypesConfondus = 97,
             OffreNonAdherent = 99,
 
             Tous = 100,
+		}
+
+		public enum ArticleCydeliaType
+		{
+			ActualiteEvenement = 0,
+			PetitAnnonce = 1,
+			OffreCart = 2,
+			OffreCode = 4,
+			OffreSession = 5,
+			OffreFid = 8,
+			Vae = 14,
+			Partenariat = 16,
+			SocieteNative = 17,
+			Sortie = 18,
 		}
 
 		#endregion

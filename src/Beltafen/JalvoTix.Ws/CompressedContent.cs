@@ -1,0 +1,64 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Net;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace JalvoTix.Ws.Utils
+{
+    /// <summary>
+    /// Contenu http compresse (gzip ou deflate) a partir d'un contenu existant.
+    /// </summary>
+    public class CompressedContent : HttpContent
+    {
+        private HttpContent originalContent;
+        private string encodingType;
+
+        public CompressedContent(HttpContent content, string encodingType)
+        {
+            if (content == null)
+                throw new ArgumentNullException("content");
+
+            this.originalContent = content;
+            this.encodingType = encodingType.ToLowerInvariant();
+
+            if (this.encodingType != "gzip" && this.encodingType != "deflate")
+                throw new InvalidOperationException("Encoding '" + this.encodingType + "' is not supported. Only gzip or deflate encoding is supported.");
+
+            // Copie des en-tetes du contenu d'origine
+            foreach (var header in originalContent.Headers)
+            {
+                this.Headers.TryAddWithoutValidation(header.Key, header.Value);
+            }
+
+            this.Headers.ContentEncoding.Add(this.encodingType);
+        }
+
+        protected override bool TryComputeLength(out long length)
+        {
+            length = -1;
+
+            return false;
+        }
+
+        protected override async Task SerializeToStreamAsync(Stream stream, TransportContext context)
+        {
+            Stream compressedStream = null;
+
+            if (encodingType == "gzip")
+                compressedStream = new GZipStream(stream, CompressionMode.Compress, true);
+            else
+                compressedStream = new DeflateStream(stream, CompressionMode.Compress, true);
+
+            try
+            {
+                await originalContent.CopyToAsync(compressedStream).ConfigureAwait(false);
+            }
+            finally
+            {
+                compressedStream.Dispose();
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace JalvoTix.Db
+{
+    /// <summary>
+    /// Ligne de requete ne contenant que la cle SocieteCydelia
+    /// </summary>
+    public class SocieteCles
+    {
+        public int societeCydelia_cle { get; set; }
+    }
+}
