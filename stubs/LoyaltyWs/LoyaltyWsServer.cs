@@ -26,7 +26,7 @@ namespace JalvoTix.Stubs
 
         private Dictionary<string, string> sessions = new Dictionary<string, string>();     // idSession -> salt
         private Dictionary<int, string> jetons = new Dictionary<int, string>();             // connexionCle -> token
-        private Dictionary<string, string> appareils = new Dictionary<string, string>();    // uid -> notificationsToken
+        public Dictionary<string, string> appareils { get; private set; } = new Dictionary<string, string>();    // uid -> notificationsToken
 
         public LoyaltyWsDonnees donnees { get; private set; }
         public List<Statistique> statistiques { get; private set; }

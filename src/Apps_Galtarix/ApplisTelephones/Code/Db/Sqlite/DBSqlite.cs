@@ -262,7 +262,7 @@ namespace JalvoTix.Db
                 _params.domaineCle = domaineCle;
 				_params.mdp = mdp;
 				_params.numeroCarte = numeroCarte;
-				_params.informationsPorteur = informationsPorteur;
+				_params.informationsPorteur = new InformationsPorteur(informationsPorteur);
 
                 var _response = await wsQuery.AisInformationCarte(_params).ConfigureAwait(false);
 
