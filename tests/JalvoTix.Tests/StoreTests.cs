@@ -75,7 +75,8 @@ namespace JalvoTix.Tests
         [Fact]
         public void TransactionsCommitAndRollBack()
         {
-            var dbs = Open();
+            var conn = new SQLiteConnection(path);
+            var dbs = DBSqlite.CreateInstance(conn, path, true);
 
             Assert.True(dbs.DbBeginTransaction());
             Assert.True(dbs.DbIsInTransaction());
@@ -89,6 +90,21 @@ namespace JalvoTix.Tests
             Assert.True(dbs.DbSaveTransactionPoint());
             Assert.True(dbs.DbCommit());
             Assert.Equal("de", dbs.GetConfig(4).config.langue);
+
+            // Savepoints named by the caller's connection
+            Assert.True(dbs.DbBeginTransaction());
+            dbs.SetConfig(new Config { config_cle = 6, langue = "es" });
+            string point = conn.SaveTransactionPoint();
+            dbs.SetConfig(new Config { config_cle = 7, langue = "pt" });
+            Assert.True(dbs.DbRollbackTo(point));
+            point = conn.SaveTransactionPoint();
+            dbs.SetConfig(new Config { config_cle = 8, langue = "nl" });
+            Assert.True(dbs.DbRelease(point));
+            Assert.False(dbs.DbRelease(point));
+            Assert.True(dbs.DbCommit());
+            Assert.Equal("es", dbs.GetConfig(6).config.langue);
+            Assert.Equal(-1, dbs.GetConfig(7).config.bddSchemaVersion);
+            Assert.Equal("nl", dbs.GetConfig(8).config.langue);
 
             Assert.True(dbs.DbRunInTransaction(() => dbs.SetConfig(new Config { config_cle = 5, langue = "it" })));
             Assert.Equal("it", dbs.GetConfig(5).config.langue);
