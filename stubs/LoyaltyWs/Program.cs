@@ -18,7 +18,6 @@ namespace JalvoTix.Stubs
 
             var fin = new ManualResetEvent(false);
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; fin.Set(); };
-            AppDomain.CurrentDomain.ProcessExit += (s, e) => fin.Set();
             fin.WaitOne();
 
             server.Stop();

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.IO.Compression;
 using System.Net;
@@ -17,14 +16,8 @@ namespace JalvoTix.Ws.Utils
 
         public CompressedContent(HttpContent content, string encodingType)
         {
-            if (content == null)
-                throw new ArgumentNullException("content");
-
             this.originalContent = content;
-            this.encodingType = encodingType.ToLowerInvariant();
-
-            if (this.encodingType != "gzip" && this.encodingType != "deflate")
-                throw new InvalidOperationException("Encoding '" + this.encodingType + "' is not supported. Only gzip or deflate encoding is supported.");
+            this.encodingType = encodingType;
 
             // Copie des en-tetes du contenu d'origine
             foreach (var header in originalContent.Headers)
@@ -44,7 +37,7 @@ namespace JalvoTix.Ws.Utils
 
         protected override async Task SerializeToStreamAsync(Stream stream, TransportContext context)
         {
-            Stream compressedStream = null;
+            Stream compressedStream;
 
             if (encodingType == "gzip")
                 compressedStream = new GZipStream(stream, CompressionMode.Compress, true);
