@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -38,8 +39,12 @@ namespace JalvoTix.Tests
             var cine = server.donnees.societes.Single(s => s.societeCydelia.societeCydelia_cle == 43);
             server.donnees.societes.Remove(cine);
             server.donnees.medias.RemoveAll(m => m.media.media_cle == cine.media[0].media_cle);
+            // 51 shares its category and universe with 52 to 54: they stay, so nothing else changes
+            server.donnees.articles.RemoveAll(a => a.articleCydelia.articleCydelia_cle == 51);
+            server.donnees.medias.RemoveAll(m => m.media.media_cle == 111);
 
             Assert.Equal(SynchroFlags.Articles | SynchroFlags.Societes, await Synchroniser());
+            Assert.Null(dbs.GetArticleAvecSociete(51));
             Assert.Equal("-20% sur les viennoiseries", dbs.GetArticleAvecSociete(52).articleAisRM.articleCydelia.titre);
             Assert.Equal(new[] { "Ker Mode", "Le Fournil Breton" }, dbs.GetListeStoreViewModel().lstStoreViewModel.Select(s => s.Title));
 
@@ -58,6 +63,9 @@ namespace JalvoTix.Tests
         public async Task ReadStatisticsAreListedThenUploaded()
         {
             string[] types = new[] { "Article", "Societe" };
+            string tz = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "Asia/Tokyo");
+            TimeZoneInfo.ClearCachedData();
             Assert.True(await dbs.SetupDevice(false));
             await Synchroniser();
             Assert.Empty(dbs.GetStatistiquesList(types));
@@ -67,6 +75,9 @@ namespace JalvoTix.Tests
             Assert.Equal("Article", stat.type);
             Assert.Equal(52, stat.id);
             Assert.Equal(1, stat.nbLectures);
+            Assert.InRange(stat.dateDerniereLecture, DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 60, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+            Environment.SetEnvironmentVariable("TZ", tz);
+            TimeZoneInfo.ClearCachedData();
 
             Assert.True(await dbs.UploadStats(64));
             Assert.Contains(server.statistiques, s => s.type == "Article" && s.id == 52 && s.nbLectures == 1);
@@ -163,6 +174,7 @@ namespace JalvoTix.Tests
             Assert.Equal(new[] { "Cine Celtic:1/1", "Ker Mode:1/3", "Le Fournil Breton:1/3" },
                 societes.Select(s => s.societe.enseigne + ":" + s.societeCydeliaCompteurs.nbActus + "/" + s.societeCydeliaCompteurs.nbOffres));
             Assert.Equal("Vannes", societes[0].geolocalisation.ville);
+            Assert.Equal(new[] { "1/1", "1/3", "1/3" }, dbs.GetListeSocietes(groupByType: true).lstSocietesAisRM.Select(s => s.societeCydeliaCompteurs.nbActus + "/" + s.societeCydeliaCompteurs.nbOffres));
         }
 
         [Fact]
@@ -173,6 +185,12 @@ namespace JalvoTix.Tests
             Assert.Equal("Le Fournil Breton", r.societeAisRM.societe.enseigne);
             Assert.Equal(new[] { 54, 53, 52, 51 }, r.lstArticlesAisRM.Select(a => a.articleCydelia.articleCydelia_cle));
             Assert.Null(dbs.GetSocieteAvecListeArticles(99));
+
+            server.donnees.articles.RemoveAll(a => a.articleCydelia.societeCydelia_cle == 43);
+            await Synchroniser();
+            var cine = dbs.GetSocieteAvecListeArticles(43);
+            Assert.Empty(cine.lstArticlesAisRM);
+            Assert.Equal(0, cine.societeAisRM.societeCydeliaCompteurs.nbOffres);
         }
 
         [Fact]
@@ -238,6 +256,9 @@ namespace JalvoTix.Tests
             Assert.Equal(0, ws.nbRequetes);
 
             Assert.Null(await ws.ArticleDetail(99));
+            Assert.Equal(WSQuery.Resultat.ERROR_HTTP, ws.resultat);
+            // null is allowed: the call is sent, and the service answers it
+            Assert.Null(await ws.Article(null));
             Assert.Equal(WSQuery.Resultat.ERROR_HTTP, ws.resultat);
         }
     }

@@ -43,7 +43,7 @@ namespace JalvoTix.Db
                     {
                         requete = "delete from CategorieCydeLia where categorieCydeLia_cle in ";
                         requete += "( ";
-                        requete += "select categorieCydeLia_cle from L_ArticleCydelia_CategorieCydelia where articleCydelia_cle=" + articleCydelia_cle + " group by categorieCydeLia_cle having count(*) < 2 ";
+                        requete += "select categorieCydeLia_cle from L_ArticleCydelia_CategorieCydelia where categorieCydeLia_cle in ( select categorieCydeLia_cle from L_ArticleCydelia_CategorieCydelia where articleCydelia_cle=" + articleCydelia_cle + " ) group by categorieCydeLia_cle having count(*) < 2 ";
                         requete += ") ; ";
                         count = db.ExecuteScalar<int>(requete);
                         requete = "delete from L_ArticleCydelia_CategorieCydelia where L_ArticleCydelia_CategorieCydelia.articleCydelia_cle=" + articleCydelia_cle + " ; ";
@@ -59,6 +59,7 @@ namespace JalvoTix.Db
                         requete = "delete from Media where media_cle in ";
                         requete += "( ";
                         requete += "select UniversCydelia.media_cle as cle1 from UniversCydeLia inner join L_ArticleCydelia_UniversCydelia using (universCydelia_cle) where L_ArticleCydelia_UniversCydelia.articleCydelia_cle=" + articleCydelia_cle + " ";
+                        requete += "and ( select count(*) from L_ArticleCydelia_UniversCydelia as L2 where L2.universCydeLia_cle = UniversCydeLia.universCydeLia_cle ) < 2 ";
                         requete += "and ( select ( ( select count(*) from L_ArticleCydelia_Media where L_ArticleCydelia_Media.media_cle = cle1 ) ";
                         requete += "+ ( select count(*) from L_SocieteCydelia_Media where L_SocieteCydelia_Media.media_cle = cle1 ) ";
                         requete += "+ ( select count(*) from L_UniversCydelia_Media where L_UniversCydelia_Media.media_cle = cle1 ) ";
@@ -67,7 +68,7 @@ namespace JalvoTix.Db
                         count = db.ExecuteScalar<int>(requete);
                         requete = "delete from UniversCydeLia where universCydeLia_cle in ";
                         requete += "( ";
-                        requete += "select universCydeLia_cle from L_ArticleCydelia_UniversCydelia where articleCydelia_cle=" + articleCydelia_cle + " group by universCydeLia_cle having count(*) < 2 ";
+                        requete += "select universCydeLia_cle from L_ArticleCydelia_UniversCydelia where universCydeLia_cle in ( select universCydeLia_cle from L_ArticleCydelia_UniversCydelia where articleCydelia_cle=" + articleCydelia_cle + " ) group by universCydeLia_cle having count(*) < 2 ";
                         requete += ") ; ";
                         count = db.ExecuteScalar<int>(requete);
                         requete = "delete from L_ArticleCydelia_UniversCydelia where L_ArticleCydelia_UniversCydelia.articleCydelia_cle=" + articleCydelia_cle + " ; ";
@@ -536,7 +537,7 @@ namespace JalvoTix.Db
 
                     try
                     {
-                        requete = groupByType ? "select nbActus, nbSorties, count(nbOffres) as nbOffres from (" : "";
+                        requete = groupByType ? "select sum(nbActus) as nbActus, sum(nbSorties) as nbSorties, count(nullif(nbOffres, 0)) as nbOffres from (" : "";
                         requete += "select ";
                         requete += "sum(case when type=" + (int)ArticleCydeliaType.ActualiteEvenement + " then 1 else 0 end) as nbActus, ";
                         requete += "sum(case when type=" + (int)ArticleCydeliaType.Sortie + " then 1 else 0 end) as nbSorties, ";
@@ -555,7 +556,7 @@ namespace JalvoTix.Db
                         requete += "and societeCydelia_cle=" + societeCydelia_cle + " ";
                         requete += groupByType ? "group by societeCydelia_cle, type)" : "group by societeCydelia_cle";
                         requete += ";";
-                        r.societeCydeliaCompteurs = db.Query<SocieteCydeliaCompteurs>(requete)[0];
+                        r.societeCydeliaCompteurs = db.Query<SocieteCydeliaCompteurs>(requete).FirstOrDefault() ?? r.societeCydeliaCompteurs;
                     }
                     catch (Exception ex)
                     {
