@@ -1,6 +1,8 @@
 using System.Linq;
 using System.Threading.Tasks;
 using JalvoTix.ModelsWebservices;
+using JalvoTix.Ws;
+using JalvoTix.Ws.Params;
 using Xunit;
 using static JalvoTix.Db.DBSqlite;
 
@@ -54,6 +56,14 @@ namespace JalvoTix.Tests
             Assert.False(await dbs.ConnexionLogin(LOGIN, "Kouign@mann", DOMAINE));
             Assert.False(dbs.WsIsConnected());
             Assert.True(await dbs.ConnexionLogin(LOGIN, PASSW, DOMAINE));
+
+            // the same parameters sent twice reach the service unchanged
+            var ws = new WSQuery("127.0.0.1", port);
+            var session = await ws.AisConnexionAuth(new AisConnexionAuth_Params { appInfos = dbs.appInfos });
+            var p = new AisConnexion_Params(dbs.appInfos, session.idSession, LOGIN, PASSW, DOMAINE);
+            Assert.NotEmpty((await ws.AisConnexion(p)).token);
+            Assert.NotEmpty((await ws.AisConnexion(p)).token);
+            Assert.Equal(LOGIN, p.login);
         }
 
         [Fact]

@@ -187,7 +187,7 @@ namespace JalvoTix.Ws
             {
                 for( int i=0 ; i < list.Length ; i++ )
                 {
-                    t += "/" + list[i].ToString();
+                    t += "/" + list[i];
                 }
             }
             return t;
@@ -348,6 +348,11 @@ namespace JalvoTix.Ws
             System.Runtime.Serialization.Json.DataContractJsonSerializer serializer;
             Stream stream;
             String httpStr;
+            // l'echappement se fait sur une copie : les parametres de l'appelant restent tels quels
+            stream = new MemoryStream();
+            new DataContractJsonSerializer(content.GetType()).WriteObject(stream, content);
+            stream.Position = 0;
+            content = (T)new DataContractJsonSerializer(content.GetType()).ReadObject(stream);
             UriseContent(content);
             serializer = new DataContractJsonSerializer(content.GetType());
             if (serializer == null)

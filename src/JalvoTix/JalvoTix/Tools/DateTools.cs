@@ -15,7 +15,7 @@ namespace JalvoTix.Tools {
         public static uint DateTimeToUnixTimestamp(DateTime dateTime) {
             uint r;
             try {
-                r = (uint) dateTime.Subtract(new System.DateTime(1970, 1, 1)).TotalSeconds;
+                r = (uint) dateTime.ToUniversalTime().Subtract(new System.DateTime(1970, 1, 1)).TotalSeconds;
             }
             catch (Exception) {
                 r = 0;
