@@ -251,7 +251,7 @@ namespace JalvoTix.Db
                 @params.connexionToken =  connexionTokenServer;
                 @params.domaineCle = domaineCle;
                 @params.version = 2;
-                @params.informationsPorteur = new InformationsPorteur(informationsPorteur);
+                @params.informationsPorteur = informationsPorteur;
                 AisSetInformationsPorteur_Response rsp = await wsQuery.AisSetInformationsPorteur(@params).ConfigureAwait(false);
 
                 return (rsp.resultatAvecInfos);

@@ -350,9 +350,10 @@ namespace JalvoTix.Ws
             String httpStr;
             // l'echappement se fait sur une copie : les parametres de l'appelant restent tels quels
             stream = new MemoryStream();
-            new DataContractJsonSerializer(content.GetType()).WriteObject(stream, content);
+            serializer = new DataContractJsonSerializer(content.GetType());
+            serializer.WriteObject(stream, content);
             stream.Position = 0;
-            content = (T)new DataContractJsonSerializer(content.GetType()).ReadObject(stream);
+            content = (T)serializer.ReadObject(stream);
             UriseContent(content);
             serializer = new DataContractJsonSerializer(content.GetType());
             if (serializer == null)

@@ -262,7 +262,7 @@ namespace JalvoTix.Db
                 _params.domaineCle = domaineCle;
 				_params.mdp = mdp;
 				_params.numeroCarte = numeroCarte;
-				_params.informationsPorteur = new InformationsPorteur(informationsPorteur);
+				_params.informationsPorteur = informationsPorteur;
 
                 var _response = await wsQuery.AisInformationCarte(_params).ConfigureAwait(false);
 
