@@ -101,9 +101,9 @@ namespace JalvoTix.Db
                 appInfos.uid = rsp.uid;
 
                 // renouvellement de device => MAJ valeur locale du uid
-                Parametres tmp1 = this.GetParametres().parametres;
-                tmp1.uid = rsp.uid;
-                this.SetParametres(tmp1);
+                Parametres parametres = this.GetParametres().parametres;
+                parametres.uid = rsp.uid;
+                this.SetParametres(parametres);
 
                 return (!string.IsNullOrEmpty(rsp.uid));
             }
@@ -122,7 +122,7 @@ namespace JalvoTix.Db
                 if (AppInfos.IsNullOrNotValid(appInfos, true)) return false;
                 if (wsQuery == null) return false;
 
-                Parametres tmp1 = this.GetParametres().parametres;
+                Parametres parametres = this.GetParametres().parametres;
 
                 @params.appInfos = appInfos;
                 @params.auth = "AUTH_SECRET_PLACEHOLDER";
@@ -132,7 +132,7 @@ namespace JalvoTix.Db
                 @params.domaineCle = domaineCle;
 
                 @params.notificationsToken = notificationsToken;
-                @params.notificationsOldToken = tmp1.notificationsToken;
+                @params.notificationsOldToken = parametres.notificationsToken;
 
                 @params.macAdresse1 = macAdresse1;
                 @params.macAdresse2 = macAdresse2;
@@ -147,16 +147,16 @@ namespace JalvoTix.Db
                 {
                     if (bValidValue)
                     {
-                        tmp1.notificationsToken = notificationsToken;
+                        parametres.notificationsToken = notificationsToken;
                     }
                     if (bNewValue)
                     {
                         // modification serveur effectuée => mise à jour donnée cache local
                         appInfos.uid = rsp.uid;
-                        tmp1.uid = rsp.uid;
+                        parametres.uid = rsp.uid;
                     }
 
-                    this.SetParametres(tmp1);
+                    this.SetParametres(parametres);
                 }
 
                 return (!string.IsNullOrEmpty(rsp.uid));

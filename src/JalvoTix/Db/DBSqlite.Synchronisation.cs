@@ -44,8 +44,8 @@ namespace JalvoTix.Db
                 #region Etats
                 int nbArticleModifs = 0;
                 int nbSocieteModifs = 0;
-                int nbCe_MediaModifs = 0;
-                int nbCe_UniversModifs = 0;
+                int nbMediaModifs = 0;
+                int nbUniversModifs = 0;
                 int nbCategorieModifs = 0;
                 int nbUniversCategorieModifs = 0;
                 #endregion
@@ -274,7 +274,7 @@ namespace JalvoTix.Db
                                     continue;
                                 case "D":
                                     UniversCydeLiaRMobile_Delete(res.idCommandList[index].id);
-                                    nbCe_UniversModifs++;
+                                    nbUniversModifs++;
                                     break;
                                 // Repliqué:
                                 case "R":
@@ -308,7 +308,7 @@ namespace JalvoTix.Db
                                         for (int j = 0; j < res2.universAisList.Count(); j++)
                                         {
                                             UniversCydeLiaRMobile_Insert(res2.universAisList[j]);
-                                            nbCe_UniversModifs++;
+                                            nbUniversModifs++;
                                         }
                                     }
                                 }
@@ -341,7 +341,7 @@ namespace JalvoTix.Db
                                     continue;
                                 case "D":
                                     MediaRMobile_Delete(res.idCommandList[index].id);
-                                    nbCe_MediaModifs++;
+                                    nbMediaModifs++;
                                     break;
                                 // Repliqué:
                                 case "R":
@@ -375,7 +375,7 @@ namespace JalvoTix.Db
                                         for (int j = 0; j < res2.mediaList.Count(); j++)
                                         {
                                             MediaRMobile_Insert(res2.mediaList[j]);
-                                            nbCe_MediaModifs++;
+                                            nbMediaModifs++;
                                         }
                                     }
                                 }
@@ -472,8 +472,8 @@ namespace JalvoTix.Db
                 etats |= nbArticleModifs > 0 ? SynchroFlags.Articles : SynchroFlags.Aucun;
                 etats |= nbSocieteModifs > 0 ? SynchroFlags.Societes : SynchroFlags.Aucun;
                 etats |= nbCategorieModifs > 0 ? SynchroFlags.Categories : SynchroFlags.Aucun;
-                etats |= nbCe_UniversModifs > 0 ? SynchroFlags.Univers : SynchroFlags.Aucun;
-                etats |= nbCe_MediaModifs > 0 ? SynchroFlags.Medias : SynchroFlags.Aucun;
+                etats |= nbUniversModifs > 0 ? SynchroFlags.Univers : SynchroFlags.Aucun;
+                etats |= nbMediaModifs > 0 ? SynchroFlags.Medias : SynchroFlags.Aucun;
 
                 return (int)etats;
             }

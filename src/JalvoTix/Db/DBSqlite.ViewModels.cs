@@ -13,7 +13,7 @@ namespace JalvoTix.Db
     {
         #region Methodes privees
         #region Methodes privees (Recuperations)
-        private List<SocieteCydeliaStats> GetStatistiquesCydeliaList(int? domaineCle = null)
+        private List<SocieteCydeliaStats> GetSocieteCydeliaStatsList(int? domaineCle = null)
         {
             List<SocieteCydeliaStats> lstRetour;
 

@@ -4,7 +4,7 @@ namespace JalvoTix.ModelsWebservices
 {
    /// <summary>
    /// Classe de référence pour les informations de l'application mobile embarquant JalvoTix.
-   /// Cette classe est sérialisée et envoyée dans tous les appels JSON par ClientWSCydeLia.
+   /// Cette classe est sérialisée et envoyée dans tous les appels JSON par WSQuery.
    /// Les valeurs ne devraient pas être manipulées directement, mais via des méthodes prévues à cet effet,
    /// voire le travail, spécifiquement pour les propriétés os et uid, sera fait dans JalvoTix de manière transparente
    /// sans devoir modifier les applis embarquantes.
@@ -130,14 +130,14 @@ namespace JalvoTix.ModelsWebservices
       /// <returns></returns>
       public static AppInfos GetInstance()
       {
-         AppInfos aic;
+         AppInfos inst;
 
          lock (instLocker)
          {
-            aic = (AppInfos)instance;
+            inst = (AppInfos)instance;
          }
 
-         return aic;
+         return inst;
       }
    }
 }

@@ -107,8 +107,8 @@ namespace JalvoTix.Ws
             string wsProxyPassword = null)
         {
             // Set tools
-            var o = GetType().AssemblyQualifiedName;
-            this.assemblyName = o.Substring(0, o.IndexOf('.') + 1);
+            var assemblyQualifiedName = GetType().AssemblyQualifiedName;
+            this.assemblyName = assemblyQualifiedName.Substring(0, assemblyQualifiedName.IndexOf('.') + 1);
             if (assemblyName == null || assemblyName.Length < 1)
             {
                 assemblyName = "".Substring(0, "".IndexOf('.') + 1);
@@ -625,7 +625,7 @@ namespace JalvoTix.Ws
 
 #pragma warning disable 1998
 
-        private async Task<AisSynchro_Response> AisSynchroXXX(string wsName, AisSynchro_Params wsParams)
+        private async Task<AisSynchro_Response> AisSynchro(string wsName, AisSynchro_Params wsParams)
         {
             return await AisDoRequete<AisSynchro_Response>(wsName, wsParams).ConfigureAwait(false);
         }

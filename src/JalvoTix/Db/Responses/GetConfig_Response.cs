@@ -4,7 +4,7 @@ namespace JalvoTix.Db.Responses
 {
     /// <summary>
     /// Classe utilisée pour renvoyer une config
-    ///         e.g. GetConfigRM()
+    ///         e.g. GetConfig()
     /// </summary>
     public class GetConfig_Response
     {

@@ -5,7 +5,7 @@ namespace JalvoTix.Db.Responses
 {
     /// <summary>
     /// Classe utilisée pour renvoyer une liste d'articles AisRM
-    ///         e.g. SelectArticlesParUniversEtFiltreCategorieEtPointsDispos()
+    ///         e.g. GetListeArticlesAvecSocietes()
     /// </summary>
     public class GetListeArticlesAvecSocietes_Response
     {

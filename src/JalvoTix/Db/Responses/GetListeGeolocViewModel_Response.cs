@@ -5,7 +5,7 @@ namespace JalvoTix.Db.Responses
 {
     /// <summary>
     /// Classe utilisée pour renvoyer une liste de GeolocViewModel
-    ///         e.g. SelectGeolocViewModelParDistance()
+    ///         e.g. GetListeOfferGeolocViewModel()
     /// </summary>
     public class GetListeGeolocViewModel_Response
     {

@@ -23,9 +23,9 @@ namespace JalvoTix.Db.Responses
             lstStoreViewModel = new List<StoreViewModel>(nbElems);
         }
 
-        public GetListeStoreViewModel_Response(List<StoreViewModel> lstSocietesAisRM)
+        public GetListeStoreViewModel_Response(List<StoreViewModel> lstStoreViewModel)
         {
-            this.lstStoreViewModel = lstSocietesAisRM;
+            this.lstStoreViewModel = lstStoreViewModel;
         }
     }
 }

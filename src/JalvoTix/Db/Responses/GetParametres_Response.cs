@@ -4,7 +4,7 @@ namespace JalvoTix.Db.Responses
 {
     /// <summary>
     /// Classe utilisée pour renvoyer un paramètre
-    ///         e.g. GetParametresRM()
+    ///         e.g. GetParametres()
     /// </summary>
     public class GetParametres_Response
     {

@@ -27,13 +27,13 @@ namespace JalvoTix.Ws.Params
 		{
 		}
 
-		public AisConnexion_Params(AppInfos appInfos, string idSession, string login, string passw, int? dommaineCle)
+		public AisConnexion_Params(AppInfos appInfos, string idSession, string login, string passw, int? domaineCle)
 		{
 			this.appInfos = appInfos;
 			this.idSession = idSession;
 			this.login = login;
 			this.passw = passw;
-			this.domaineCle = dommaineCle;
+			this.domaineCle = domaineCle;
 		}
 	}
 }
