@@ -552,7 +552,7 @@ namespace JalvoTix.Db
                         requete += (int)ArticleCydeliaType.SocieteNative;
                         requete += ") then 1 else 0 end) as nbOffres ";
                         requete += "from SocieteCydelia inner join articleCydelia using(societeCydelia_cle) ";
-                        requete += "where articleCydelia.type in (" + (int)ArticleCydeliaType.ActualiteEvenement + "," + (int)ArticleCydeliaType.PetitAnnonce + "," + (int)ArticleCydeliaType.OffreSession + "," + (int)ArticleCydeliaType.OffreCode + "," + (int)ArticleCydeliaType.OffreCart + "," + (int)ArticleCydeliaType.OffreFid + "," + (int)ArticleCydeliaType.Vae + "," + (int)ArticleCydeliaType.Partenariat + "," + (int)ArticleCydeliaType.Sortie + "," + (int)ArticleCydeliaType.SocieteNative + ",99" + ")  ";
+                        requete += "where articleCydelia.type in (" + (int)ArticleCydeliaType.ActualiteEvenement + "," + (int)ArticleCydeliaType.PetitAnnonce + "," + (int)ArticleCydeliaType.OffreSession + "," + (int)ArticleCydeliaType.OffreCode + "," + (int)ArticleCydeliaType.OffreCart + "," + (int)ArticleCydeliaType.OffreFid + "," + (int)ArticleCydeliaType.Vae + "," + (int)ArticleCydeliaType.Partenariat + "," + (int)ArticleCydeliaType.Sortie + "," + (int)ArticleCydeliaType.SocieteNative + "," + (int)TypeArticle.OffreNonAdherent + ")  ";
                         requete += "and societeCydelia_cle=" + societeCydelia_cle + " ";
                         requete += groupByType ? "group by societeCydelia_cle, type)" : "group by societeCydelia_cle";
                         requete += ";";

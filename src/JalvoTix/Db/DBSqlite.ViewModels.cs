@@ -167,7 +167,7 @@ namespace JalvoTix.Db
                     else
                     {
                         query += "and (Media.uri is null or (((Media.type = " + 0 + ") or (Media.type is null)) and ((Media.classement = 1) or (Media.classement is null)) ) ) ";
-                        query += "and (ArticleCydelia.type != " + 99 + ") ";
+                        query += "and (ArticleCydelia.type != " + (int)TypeArticle.OffreNonAdherent + ") ";
                     }
 
                     if ((lstTypesArticles != null) && (lstTypesArticles.Count() > 0) && !lstTypesArticles.Contains(TypeArticle.Tous))
@@ -252,7 +252,7 @@ namespace JalvoTix.Db
                         query += "and ArticleCydelia.domaine_cle=" + domaineCle + " ";
                     }
 
-                    query += "and (ArticleCydelia.type != " + 99 + ") ";
+                    query += "and (ArticleCydelia.type != " + (int)TypeArticle.OffreNonAdherent + ") ";
 
                     if ((lstTypesArticles != null) && (lstTypesArticles.Count() > 0) && !lstTypesArticles.Contains(TypeArticle.Tous))
                     {
