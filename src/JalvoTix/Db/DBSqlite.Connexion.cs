@@ -38,14 +38,14 @@ namespace JalvoTix.Db
 
                 for (int offset = 0; offset < srcList.Count; offset += granulariteStats)
                 {
-                    int length = ((offset + granulariteStats) <= srcList.Count) ? ((int)granulariteStats) : ((int)(srcList.Count  % granulariteStats));
+                    int length = ((offset + granulariteStats) <= srcList.Count) ? granulariteStats : (srcList.Count  % granulariteStats);
 
                     @params.appInfos = appInfos;
                     @params.connexionCle =  connexionCle;
                     @params.domaineCle = domaineCle;
                     @params.auth = "AUTH_SECRET_PLACEHOLDER";
 
-                    @params.statsList = srcList.GetRange(offset, (int) length);
+                    @params.statsList = srcList.GetRange(offset, length);
                     AisUploadListeStatistique_Response rsp = await wsQuery.AisUploadListeStatistique(@params).ConfigureAwait(false);
                     if (rsp.nb == length)
                     {

@@ -18,7 +18,6 @@ namespace JalvoTix.Db
                 lock (locker)
                 {
                     string requete;
-                    int count;
 
                     try
                     {
@@ -30,9 +29,9 @@ namespace JalvoTix.Db
                         requete += "+ ( select count(*) from L_UniversCydelia_Media where L_UniversCydelia_Media.media_cle = cle1 ) ";
                         requete += ") as nb ) < 2 ";
                         requete += ") ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                         requete = "delete from L_ArticleCydelia_Media where L_ArticleCydelia_Media.articleCydelia_cle=" + articleCydelia_cle + " ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                     }
                     catch (Exception ex)
                     {
@@ -45,9 +44,9 @@ namespace JalvoTix.Db
                         requete += "( ";
                         requete += "select categorieCydeLia_cle from L_ArticleCydelia_CategorieCydelia where categorieCydeLia_cle in ( select categorieCydeLia_cle from L_ArticleCydelia_CategorieCydelia where articleCydelia_cle=" + articleCydelia_cle + " ) group by categorieCydeLia_cle having count(*) < 2 ";
                         requete += ") ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                         requete = "delete from L_ArticleCydelia_CategorieCydelia where L_ArticleCydelia_CategorieCydelia.articleCydelia_cle=" + articleCydelia_cle + " ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                     }
                     catch (Exception ex)
                     {
@@ -65,14 +64,14 @@ namespace JalvoTix.Db
                         requete += "+ ( select count(*) from L_UniversCydelia_Media where L_UniversCydelia_Media.media_cle = cle1 ) ";
                         requete += ") as nb ) < 2 ";
                         requete += ") ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                         requete = "delete from UniversCydeLia where universCydeLia_cle in ";
                         requete += "( ";
                         requete += "select universCydeLia_cle from L_ArticleCydelia_UniversCydelia where universCydeLia_cle in ( select universCydeLia_cle from L_ArticleCydelia_UniversCydelia where articleCydelia_cle=" + articleCydelia_cle + " ) group by universCydeLia_cle having count(*) < 2 ";
                         requete += ") ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                         requete = "delete from L_ArticleCydelia_UniversCydelia where L_ArticleCydelia_UniversCydelia.articleCydelia_cle=" + articleCydelia_cle + " ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                     }
                     catch (Exception ex)
                     {
@@ -82,7 +81,7 @@ namespace JalvoTix.Db
                     try
                     {
                         requete = "delete from ArticleCydeliaInfo where ArticleCydeliaInfo.articleCydelia_cle=" + articleCydelia_cle + " ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                     }
                     catch (Exception ex)
                     {
@@ -92,7 +91,7 @@ namespace JalvoTix.Db
                     try
                     {
                         requete = "delete from ArticleCydeliaStats where ArticleCydeliaStats.articleCydeliaStats_cle=" + articleCydelia_cle + " ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                     }
                     catch (Exception ex)
                     {
@@ -103,7 +102,7 @@ namespace JalvoTix.Db
                     try
                     {
                         requete = "delete from ArticleCydelia where ArticleCydelia.articleCydelia_cle=" + articleCydelia_cle + " ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                     }
                     catch (Exception ex)
                     {
@@ -126,12 +125,11 @@ namespace JalvoTix.Db
                 lock (locker)
                 {
                     string requete;
-                    int count;
 
                     try
                     {
                         requete = "delete from Geolocalisation where Geolocalisation.geolocalisation_cle= ( select SocieteCydelia.geolocalisation_cle from SocieteCydelia where SocieteCydelia.societeCydelia_cle=" + societeCydelia_cle + " ) ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                     }
                     catch (Exception ex)
                     {
@@ -141,7 +139,7 @@ namespace JalvoTix.Db
                     try
                     {
                         requete = "delete from Metier where Metier.metier_cle= ( select SocieteCydelia.metier_cle from SocieteCydelia where SocieteCydelia.societeCydelia_cle=" + societeCydelia_cle + " ) ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                     }
                     catch (Exception ex)
                     {
@@ -158,9 +156,9 @@ namespace JalvoTix.Db
                         requete += "+ ( select count(*) from L_UniversCydelia_Media where L_UniversCydelia_Media.media_cle = cle1 ) ";
                         requete += ") as nb ) < 2 ";
                         requete += ") ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                         requete = "delete from L_SocieteCydelia_Media where L_SocieteCydelia_Media.societeCydelia_cle=" + societeCydelia_cle + " ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                     }
                     catch (Exception ex)
                     {
@@ -170,11 +168,11 @@ namespace JalvoTix.Db
                     try
                     {
                         requete = "delete from Coord where coord_cle= ( select Societe.coord_cle from Societe inner join SocieteCydelia using(societe_cle) where SocieteCydelia.societeCydelia_cle=" + societeCydelia_cle + " ) ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                         requete = "delete from CompteBancaire where compteBancaire_cle= ( select Societe.compteBancaire_cle from Societe inner join SocieteCydelia using(societe_cle) where SocieteCydelia.societeCydelia_cle=" + societeCydelia_cle + " ) ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                         requete = "delete from Societe where societe_cle= ( select SocieteCydelia.societe_cle from SocieteCydelia where SocieteCydelia.societeCydelia_cle=" + societeCydelia_cle + " ) ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                     }
                     catch (Exception ex)
                     {
@@ -184,7 +182,7 @@ namespace JalvoTix.Db
                     try
                     {
                         requete = "delete from SocieteCydeliaInfo where SocieteCydeliaInfo.societeCydelia_cle=" + societeCydelia_cle + " ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                     }
                     catch (Exception ex)
                     {
@@ -194,7 +192,7 @@ namespace JalvoTix.Db
                     try
                     {
                         requete = "delete from SocieteCydeliaStats where SocieteCydeliaStats.societeCydeliaStats_cle=" + societeCydelia_cle + " ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                     }
                     catch (Exception ex)
                     {
@@ -205,7 +203,7 @@ namespace JalvoTix.Db
                     try
                     {
                         requete = "delete from SocieteCydelia where SocieteCydelia.societeCydelia_cle=" + societeCydelia_cle + " ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                     }
                     catch (Exception ex)
                     {
@@ -228,12 +226,11 @@ namespace JalvoTix.Db
                 lock (locker)
                 {
                     string requete;
-                    int count;
 
                     try
                     {
                         requete = "delete from CategorieCydeLiaInfo where CategorieCydeLiaInfo.categorieCydeLia_cle=" + categorieCydeLia_cle + " ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                     }
                     catch (Exception ex)
                     {
@@ -243,7 +240,7 @@ namespace JalvoTix.Db
                     try
                     {
                         requete = "delete from CategorieCydeLia where CategorieCydeLia.categorieCydeLia_cle=" + categorieCydeLia_cle + " ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                     }
                     catch (Exception ex)
                     {
@@ -266,12 +263,11 @@ namespace JalvoTix.Db
                 lock (locker)
                 {
                     string requete;
-                    int count;
 
                     try
                     {
                         requete = "delete from UniversCydeLiaInfo where UniversCydeLiaInfo.universCydeLia_cle=" + universCydeLia_cle + " ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                     }
                     catch (Exception ex)
                     {
@@ -281,7 +277,7 @@ namespace JalvoTix.Db
                     try
                     {
                         requete = "delete from UniversCydeLia where UniversCydeLia.universCydeLia_cle=" + universCydeLia_cle + " ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                     }
                     catch (Exception ex)
                     {
@@ -304,12 +300,11 @@ namespace JalvoTix.Db
                 lock (locker)
                 {
                     string requete;
-                    int count;
 
                     try
                     {
                         requete = "delete from MediaInfo where MediaInfo.media_cle=" + media_cle + " ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                     }
                     catch (Exception ex)
                     {
@@ -319,7 +314,7 @@ namespace JalvoTix.Db
                     try
                     {
                         requete = "delete from Media where Media.media_cle=" + media_cle + " ; ";
-                        count = db.ExecuteScalar<int>(requete);
+                        db.ExecuteScalar<int>(requete);
                     }
                     catch (Exception ex)
                     {

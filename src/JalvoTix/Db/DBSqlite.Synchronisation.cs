@@ -58,8 +58,7 @@ namespace JalvoTix.Db
                 if ((flags & SynchroFlags.Articles) == SynchroFlags.Articles)
                 {
                     AisSynchro_Params param = new AisSynchro_Params(appInfos, "<password>", connexion_cle, domaine_cle, GetArticlesIdVersionListe());
-                    Task<AisSynchro_Response> t = wsQuery.AisSynchroArticles(param);
-                    AisSynchro_Response res = await t.ConfigureAwait(false);
+                    AisSynchro_Response res = await wsQuery.AisSynchroArticles(param).ConfigureAwait(false);
 
                     if (res != null && res.idCommandList != null)
                     {
@@ -94,8 +93,7 @@ namespace JalvoTix.Db
                             {
                                 param2.idList.Add(res.idCommandList[i + j].id);
                             }
-                            Task<AisGetListeArticleCydelia_Response> t2 = wsQuery.AisGetListeArticleCydelia(param2);
-                            AisGetListeArticleCydelia_Response res2 = await t2.ConfigureAwait(false);
+                            AisGetListeArticleCydelia_Response res2 = await wsQuery.AisGetListeArticleCydelia(param2).ConfigureAwait(false);
 
                             if (res2 != null && res2.articleAisList != null)
                             {
@@ -125,8 +123,7 @@ namespace JalvoTix.Db
                 if ((flags & SynchroFlags.Societes) == SynchroFlags.Societes)
                 {
                     AisSynchro_Params param = new AisSynchro_Params(appInfos, "<password>", connexion_cle, domaine_cle, GetSocietesIdVersionListe());
-                    Task<AisSynchro_Response> t = wsQuery.AisSynchroSocietes(param);
-                    AisSynchro_Response res = await t.ConfigureAwait(false);
+                    AisSynchro_Response res = await wsQuery.AisSynchroSocietes(param).ConfigureAwait(false);
 
                     if (res != null && res.idCommandList != null)
                     {
@@ -161,8 +158,7 @@ namespace JalvoTix.Db
                             {
                                 param2.idList.Add(res.idCommandList[i + j].id);
                             }
-                            Task<AisGetListeSocieteCydelia_Response> t2 = wsQuery.AisGetListeSocieteCydelia(param2);
-                            AisGetListeSocieteCydelia_Response res2 = await t2.ConfigureAwait(false);
+                            AisGetListeSocieteCydelia_Response res2 = await wsQuery.AisGetListeSocieteCydelia(param2).ConfigureAwait(false);
 
                             if (res2 != null && res2.societeAisList != null)
                             {
@@ -192,8 +188,7 @@ namespace JalvoTix.Db
                 if ((flags & SynchroFlags.Categories) == SynchroFlags.Categories)
                 {
                     AisSynchro_Params param = new AisSynchro_Params(appInfos, "<password>", connexion_cle, domaine_cle, GetCategorieIdVersionListe());
-                    Task<AisSynchro_Response> t = wsQuery.AisSynchroCategories(param);
-                    AisSynchro_Response res = await t.ConfigureAwait(false);
+                    AisSynchro_Response res = await wsQuery.AisSynchroCategories(param).ConfigureAwait(false);
 
                     if (res != null && res.idCommandList != null)
                     {
@@ -228,8 +223,7 @@ namespace JalvoTix.Db
                             {
                                 param2.idList.Add(res.idCommandList[i + j].id);
                             }
-                            Task<AisGetListeCategorieCydeLia_Response> t2 = wsQuery.AisGetListeCategorieCydeLia(param2);
-                            AisGetListeCategorieCydeLia_Response res2 = await t2.ConfigureAwait(false);
+                            AisGetListeCategorieCydeLia_Response res2 = await wsQuery.AisGetListeCategorieCydeLia(param2).ConfigureAwait(false);
 
                             if (res2 != null && res2.categorieAisList != null)
                             {
@@ -259,8 +253,7 @@ namespace JalvoTix.Db
                 if ((flags & SynchroFlags.Univers) == SynchroFlags.Univers)
                 {
                     AisSynchro_Params param = new AisSynchro_Params(appInfos, "<password>", connexion_cle, domaine_cle, GetUniversIdVersionListe());
-                    Task<AisSynchro_Response> t = wsQuery.AisSynchroUnivers(param);
-                    AisSynchro_Response res = await t.ConfigureAwait(false);
+                    AisSynchro_Response res = await wsQuery.AisSynchroUnivers(param).ConfigureAwait(false);
 
                     if (res != null && res.idCommandList != null)
                     {
@@ -295,8 +288,7 @@ namespace JalvoTix.Db
                             {
                                 param2.idList.Add(res.idCommandList[i + j].id);
                             }
-                            Task<AisGetListeUniversCydeLia_Response> t2 = wsQuery.AisGetListeUniversCydeLia(param2);
-                            AisGetListeUniversCydeLia_Response res2 = await t2.ConfigureAwait(false);
+                            AisGetListeUniversCydeLia_Response res2 = await wsQuery.AisGetListeUniversCydeLia(param2).ConfigureAwait(false);
 
                             if (res2 != null && res2.universAisList != null)
                             {
@@ -326,8 +318,7 @@ namespace JalvoTix.Db
                 if ((flags & SynchroFlags.Medias) == SynchroFlags.Medias)
                 {
                     AisSynchro_Params param = new AisSynchro_Params(appInfos, "<password>", connexion_cle, domaine_cle, GetMediaIdVersionListe());
-                    Task<AisSynchro_Response> t = wsQuery.AisSynchroMedias(param);
-                    AisSynchro_Response res = await t.ConfigureAwait(false);
+                    AisSynchro_Response res = await wsQuery.AisSynchroMedias(param).ConfigureAwait(false);
 
                     if (res != null && res.idCommandList != null)
                     {
@@ -362,8 +353,7 @@ namespace JalvoTix.Db
                             {
                                 param2.idList.Add(res.idCommandList[i + j].id);
                             }
-                            Task<AisGetListeMedia_Response> t2 = wsQuery.AisGetListeMedia(param2);
-                            AisGetListeMedia_Response res2 = await t2.ConfigureAwait(false);
+                            AisGetListeMedia_Response res2 = await wsQuery.AisGetListeMedia(param2).ConfigureAwait(false);
 
                             if (res2 != null && res2.mediaList != null)
                             {
@@ -436,8 +426,7 @@ namespace JalvoTix.Db
                             {
                                 param2.idList.Add(res.idCommandList[i + j].id);
                             }
-                            Task<AisGetListeUniversCategorie_Response> t2 = wsQuery.AisGetListeUniversCategorieCydeLia(param2);
-                            AisGetListeUniversCategorie_Response res2 = await t2.ConfigureAwait(false);
+                            AisGetListeUniversCategorie_Response res2 = await wsQuery.AisGetListeUniversCategorieCydeLia(param2).ConfigureAwait(false);
 
                             if (res2 != null && res2.universCategorieAisList != null)
                             {

@@ -107,7 +107,6 @@ namespace JalvoTix.Db
                     {
                         string varTable, varColonne, varIds;
                         string query;
-                        int nRows;
 
                         varTable  = lstTypes[i] + "CydeliaStats";
                         varColonne = char.ToLowerInvariant(varTable[0]) + varTable.Substring(1) + "_cle";
@@ -115,7 +114,7 @@ namespace JalvoTix.Db
 
                         query = string.Format(qPattern, varTable, varColonne, varIds);
 
-                        nRows = db.ExecuteScalar<int>(query);
+                        db.ExecuteScalar<int>(query);
 
                         bRetour = true;
                     }

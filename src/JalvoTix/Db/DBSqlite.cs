@@ -339,9 +339,7 @@ namespace JalvoTix.Db
                         if (!DbIsInTransaction())
                         {
                             String sql = "vacuum; ";
-                            int res = db.ExecuteScalar<int>(sql);
-
-                            ret = res;
+                            ret = db.ExecuteScalar<int>(sql);
                         }
                     }
                     catch (Exception) { }
@@ -421,7 +419,7 @@ namespace JalvoTix.Db
                 lock (locker)
                 {
                     string sql = "alter table " + currentTableName + " rename to " + newTableName + ";";
-                    var res = db.ExecuteScalar<int>(sql);
+                    db.ExecuteScalar<int>(sql);
                     ret = true;
                 }
             }
@@ -442,7 +440,7 @@ namespace JalvoTix.Db
                 lock (locker)
                 {
                     string sql = "drop table " + tableName + ";";
-                    var res = db.ExecuteScalar<int>(sql);
+                    db.ExecuteScalar<int>(sql);
                     ret = true;
                 }
             }
@@ -556,7 +554,7 @@ namespace JalvoTix.Db
                         String sql = "insert into " + tableNameClass + " (" + sSqlColsNamesDst + ")"
                                     + " select " + sSqlColsNamesSrc + " from " + tableNameOld + ";";
 
-                        var res = db.ExecuteScalar<int>(sql);
+                        db.ExecuteScalar<int>(sql);
 
                         // Rename the new table if needed
                         if (!String.IsNullOrWhiteSpace(realSrcTableName) && !realSrcTableName.Equals(tableNameClass))
@@ -945,7 +943,7 @@ namespace JalvoTix.Db
                             + "where universCydelia_cle in (select universCydelia_cle from UniversCydeLia "
                             + "where UniversCydeLia.domaine_cle=?) ; ";
 
-                        int nbr = db.ExecuteScalar<int>(sqlUniversCategorieAis, domaine_cle);
+                        db.ExecuteScalar<int>(sqlUniversCategorieAis, domaine_cle);
                     }
                     catch (Exception) { }
                 }

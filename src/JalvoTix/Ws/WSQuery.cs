@@ -111,7 +111,7 @@ namespace JalvoTix.Ws
             this.assemblyName = assemblyQualifiedName.Substring(0, assemblyQualifiedName.IndexOf('.') + 1);
             if (assemblyName == null || assemblyName.Length < 1)
             {
-                assemblyName = "".Substring(0, "".IndexOf('.') + 1);
+                assemblyName = "";
             }
 
             // Set http objects and policy
@@ -307,8 +307,7 @@ namespace JalvoTix.Ws
                 throw new WSException(resultatLibelle);
             }
 
-            var t = (T)jsonSerialization;
-            return t;
+            return (T)jsonSerialization;
         }
 
         void UriseContent<T>(T content)
@@ -620,7 +619,7 @@ namespace JalvoTix.Ws
                 resultat = Resultat.ERROR_UNKNOWN;
                 return default(T);
             }
-            return (T)Convert.ChangeType(content, typeof(T));
+            return (T)content;
         }
 
 #pragma warning disable 1998
