@@ -63,7 +63,7 @@ namespace JalvoTix.Db
         /// <param name="lstTypesArticles">null or empty list => tous les types confondus</param>
         public GetListeArticlesAvecSocietes_Response GetListeArticlesAvecSocietes(List<TypeArticle> lstTypesArticles = null, bool groupByType = false)
         {
-            GetListeArticlesAvecSocietes_Response r; ;
+            GetListeArticlesAvecSocietes_Response r;
             lock (locker)
             {
                 try
@@ -112,7 +112,7 @@ namespace JalvoTix.Db
         }
         public GetListeSocietes_Response GetListeSocietes(bool bAvecAuMoinsUneOffreEnCours = false, List<TypeArticle> lstTypesArticles = null, int? nbDerniersMois = null, bool groupByType = false)
         {
-            GetListeSocietes_Response r; ;
+            GetListeSocietes_Response r;
             lock (locker)
             {
                 try
@@ -126,7 +126,7 @@ namespace JalvoTix.Db
                     if (domaineCle != null)
                         stat += "and SocieteCydelia.domaine_cle=" + domaineCle + " ";
 
-                    if (nbDerniersMois != null && nbDerniersMois > 0 && nbDerniersMois != null)
+                    if (nbDerniersMois != null && nbDerniersMois > 0)
                         stat += "and strftime('%s', substr(SocieteCydelia.dateCreation, 1, 19)) >= strftime('%s', 'now','-" + nbDerniersMois + " months') ";
 
                     if (lstTypesArticles != null && lstTypesArticles.Count() > 0 && !lstTypesArticles.Contains(TypeArticle.Tous))

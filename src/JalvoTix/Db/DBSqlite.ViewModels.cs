@@ -310,7 +310,6 @@ namespace JalvoTix.Db
                     query += "from SocieteCydelia inner join SocieteCydeliaStats on (SocieteCydelia.societeCydelia_cle = SocieteCydeliaStats.societeCydeliaStats_cle) inner join Societe using (societe_cle) inner join Geolocalisation using (geolocalisation_cle) ";
                     if ((bAvecAuMoinsUneOffreEnCours)
                         || ((lstTypesArticles != null) && (lstTypesArticles.Count() > 0) && !lstTypesArticles.Contains(TypeArticle.Tous)) || ((lstUniversCles != null) && (lstUniversCles.Count() > 0)) || ((lstCategoriesCles != null) && (lstCategoriesCles.Count() > 0))
-                        || ((lstTypesArticles != null) && (lstTypesArticles.Count() > 0) && !lstTypesArticles.Contains(TypeArticle.Tous))
                         || (!string.IsNullOrEmpty(motsCles)))
                     { query += "left join ArticleCydelia using (societeCydelia_cle) left join L_ArticleCydelia_UniversCydeLia using (articleCydeLia_cle) left join UniversCydeLia using (universCydeLia_cle) left join L_ArticleCydelia_CategorieCydeLia using (articleCydelia_cle) left join CategorieCydeLia using (categorieCydelia_cle) "; }
                     query += "left join L_SocieteCydelia_Media using (societeCydelia_cle) left join Media on (Media.media_cle = L_SocieteCydelia_Media.media_cle) ";
