@@ -182,49 +182,49 @@ namespace JalvoTix.Ws
 
         private string GetUrl(String wsName, Object[] list)
         {
-            String t = wsProto + "://" + wsHost + ":" + wsPort + "/" + wsPath + "/" + wsName;
+            String url = wsProto + "://" + wsHost + ":" + wsPort + "/" + wsPath + "/" + wsName;
             if ( list != null )
             {
                 for( int i=0 ; i < list.Length ; i++ )
                 {
-                    t += "/" + list[i];
+                    url += "/" + list[i];
                 }
             }
-            return t;
+            return url;
         }
 
         async Task<HttpResponseMessage> DoRequest(String wsName, HttpContent content, params Object[] list)
         {
-            HttpResponseMessage t;
+            HttpResponseMessage reponse;
             try
             {
                 if (content != null)
                 {
                     if ((dialogFlags & DialogFlags.UseRequestCompression) == DialogFlags.UseRequestCompression)
                     {
-                        t = await this.httpClient.PostAsync(GetUrl(wsName, list), new JalvoTix.Ws.Utils.CompressedContent(content, "gzip")).ConfigureAwait(false);
+                        reponse = await this.httpClient.PostAsync(GetUrl(wsName, list), new JalvoTix.Ws.Utils.CompressedContent(content, "gzip")).ConfigureAwait(false);
                     }
                     else
                     {
-                        t = await this.httpClient.PostAsync(GetUrl(wsName, list), content).ConfigureAwait(false);
+                        reponse = await this.httpClient.PostAsync(GetUrl(wsName, list), content).ConfigureAwait(false);
                     }
                 }
                 else
                 {
-                    t = await this.httpClient.GetAsync(GetUrl(wsName, list)).ConfigureAwait(false);
+                    reponse = await this.httpClient.GetAsync(GetUrl(wsName, list)).ConfigureAwait(false);
                 }
 
-                if ( t == null )
+                if ( reponse == null )
                 {
-                    resultatLibelle = "Erreur http : " + t.ReasonPhrase;
+                    resultatLibelle = "Erreur http : " + reponse.ReasonPhrase;
                     resultat = Resultat.ERROR_HTTP;
                     return null;
                 }
-                codeHttp = t.StatusCode;
-                codeMessage = t.ReasonPhrase;
-                if ( ! t.IsSuccessStatusCode )
+                codeHttp = reponse.StatusCode;
+                codeMessage = reponse.ReasonPhrase;
+                if ( ! reponse.IsSuccessStatusCode )
                 {
-                    resultatLibelle = "Erreur http : " + t.ReasonPhrase;
+                    resultatLibelle = "Erreur http : " + reponse.ReasonPhrase;
                     resultat = Resultat.ERROR_HTTP;
                     return null;
                 }
@@ -253,7 +253,7 @@ namespace JalvoTix.Ws
             resultat = Resultat.NO_ERROR;
 
             nbRequetes++;
-            return t;                        
+            return reponse;                        
         }
 
         async Task<HttpResponseMessage> DoRequestGet(String wsName, params Object[] list)
