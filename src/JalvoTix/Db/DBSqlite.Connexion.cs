@@ -71,6 +71,7 @@ namespace JalvoTix.Db
 
                         if (!MarkStatistiquesIdsListAsUploaded(typesNamesList, typesIdsListsList, null)) { return false; }
                     }
+                    else { return false; }
                 }
                 return true;
             }
@@ -98,6 +99,7 @@ namespace JalvoTix.Db
                 @params.domaineCle = domaineCle;
 
                 AisRegisterDevice_Response rsp = await wsQuery.AisRegisterDevice(@params).ConfigureAwait(false);
+                if (string.IsNullOrEmpty(rsp.uid)) return false;
                 appInfos.uid = rsp.uid;
 
                 // renouvellement de device => MAJ valeur locale du uid

@@ -35,7 +35,7 @@ namespace JalvoTix.Db
                     }
                     catch (Exception ex)
                     {
-
+                        r = -1;
                     }
 
                     try
@@ -50,7 +50,7 @@ namespace JalvoTix.Db
                     }
                     catch (Exception ex)
                     {
-
+                        r = -1;
                     }
 
                     try
@@ -75,7 +75,7 @@ namespace JalvoTix.Db
                     }
                     catch (Exception ex)
                     {
-
+                        r = -1;
                     }
 
                     try
@@ -85,7 +85,7 @@ namespace JalvoTix.Db
                     }
                     catch (Exception ex)
                     {
-
+                        r = -1;
                     }
 
                     try
@@ -95,7 +95,7 @@ namespace JalvoTix.Db
                     }
                     catch (Exception ex)
                     {
-
+                        r = -1;
                     }
 
 
@@ -106,7 +106,7 @@ namespace JalvoTix.Db
                     }
                     catch (Exception ex)
                     {
-
+                        r = -1;
                     }
                 }
             }

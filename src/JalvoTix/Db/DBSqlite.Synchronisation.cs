@@ -104,13 +104,16 @@ namespace JalvoTix.Db
                                     {
                                         for (int j = 0; j < res2.articleAisList.Count(); j++)
                                         {
-                                            ArticleCydeliaRMobile_Insert(res2.articleAisList[j]);
+                                            if (ArticleCydeliaRMobile_Insert(res2.articleAisList[j]) < 0)
+                                                throw new Exception("ArticleCydeliaRMobile_Insert");
                                             nbArticleModifs++;
                                         }
                                     }
                                 }
                                 catch (System.Exception e)
                                 {
+                                    DbRollback();
+                                    throw e;
                                 }
                                 DbCommit();
                             }
@@ -415,8 +418,6 @@ namespace JalvoTix.Db
 
                         AisGetListe_Params param2 = new AisGetListe_Params(appInfos, connexion_cle);
                         int nb_req = granulariteUniversCategories;
-                        if(res.idCommandList.Count > 0)
-                            UniversCategorieAis_Empty(domaine_cle, false);
                         for (int i = 0; i < res.idCommandList.Count; i += nb_req)
                         {
                             int nb_items = i <= (res.idCommandList.Count - nb_req) ? nb_req : res.idCommandList.Count % nb_req;
@@ -431,6 +432,8 @@ namespace JalvoTix.Db
                             if (res2 != null && res2.universCategorieAisList != null)
                             {
                                 DbBeginTransaction();
+                                if (i == 0)
+                                    UniversCategorieAis_Empty(domaine_cle, false);
                                 try
                                 {
                                     lock (locker)

@@ -124,10 +124,8 @@ namespace JalvoTix.Db
                             db.Close();
                             path = null;
                             isInTransaction = false;
-                            locker = new Object();
                         }
                         instance = null;
-                        instLocker = new Object();
                     }
                 }
                 return true;
@@ -169,7 +167,7 @@ namespace JalvoTix.Db
         {
             wsQuery = null;
 
-            return wsQuery == null ? false : true;
+            return wsQuery == null ? true : false;
         }
 
         public bool WsDisconnect()
@@ -262,8 +260,6 @@ namespace JalvoTix.Db
             {
                 return false;
             }
-
-            isInTransaction = false;
 
             return true;
         }
@@ -945,7 +941,7 @@ namespace JalvoTix.Db
 
                         db.ExecuteScalar<int>(sqlUniversCategorieAis, domaine_cle);
                     }
-                    catch (Exception) { }
+                    catch (Exception) { ret = -1; }
                 }
             }
             catch (Exception)
