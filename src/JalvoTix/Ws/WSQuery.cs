@@ -122,7 +122,7 @@ namespace JalvoTix.Ws
 
             // For the compression methods, see :
             // http://www.codeproject.com/Articles/603446/How-to-receive-Gzip-compressed-data-from-server-us
-            if ((wsDialogFlags & DialogFlags.UseRequestCompression) == DialogFlags.UseRequestCompression)
+            if ((wsDialogFlags & DialogFlags.UseResponseCompression) == DialogFlags.UseResponseCompression)
             {
                 this.httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Accept-Encoding", "gzip, deflate");
             }
@@ -226,6 +226,7 @@ namespace JalvoTix.Ws
                 {
                     resultatLibelle = "Erreur http : " + reponse.ReasonPhrase;
                     resultat = Resultat.ERROR_HTTP;
+                    reponse.Dispose();
                     return null;
                 }
             }
@@ -300,6 +301,10 @@ namespace JalvoTix.Ws
             catch ( System.Exception )
             {
             }
+            finally
+            {
+                message.Dispose();
+            }
             if ( jsonSerialization == null )
             {
                 resultatLibelle = "Erreur json : Json mal formé";
@@ -370,6 +375,8 @@ namespace JalvoTix.Ws
                 httpContent = new StringContent("param=" + httpStr, Encoding.UTF8, "application/x-www-form-urlencoded");
             } catch (Exception e)
             {
+                resultatLibelle = "Erreur ws : " + e.Message;
+                resultat = WSQuery.Resultat.ERROR_WS;
                 httpContent = null;
             }
             return httpContent;
@@ -601,6 +608,10 @@ namespace JalvoTix.Ws
             try
             {
                 httpContent = await BuildContent(wsDatas).ConfigureAwait(false);
+                if (httpContent == null)
+                {
+                    return default(T);
+                }
                 reponse = await DoRequestPost(wsName, httpContent).ConfigureAwait(false);
                 if (reponse == null)
                 {
